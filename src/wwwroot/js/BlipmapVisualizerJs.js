@@ -14,7 +14,7 @@ function draw() {
     const context = canvas.getContext("2d");
     for (let row = 0; row < settings.rows; row++) {
         for (let col = 0; col < settings.cols; col++) {
-            context.fillStyle = `hsl(${(shift + (row * settings.cols + col) * 47) % 360}, 100%, 50%)`;
+            context.fillStyle = `hsl(${(shift + col * 45 + row * 105) % 360}, 100%, 50%)`;
             context.beginPath();
             context.arc((col + 0.5) * blipSize, (row + 0.5) * blipSize, blipSize * 0.4, 0, 2 * Math.PI);
             context.fill();
