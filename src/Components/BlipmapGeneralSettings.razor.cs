@@ -54,7 +54,7 @@ public partial class BlipmapGeneralSettings : ComponentBase, IAsyncDisposable
 
     private async void HandleGridConfigSave()
     {
-        SetGridSize();
+        await SetGridSize();
     }
 
     private async void HandleSaveActive()
